@@ -15,6 +15,17 @@ using Cylaza.Mediware.CAS.Domain;
 
 public partial class Store_StorePrint : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState
 {
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        if (!IsPostBack)
+        {
+            if (Request["Type"] == "PurchaseOrderMarking")
+                Purchaseseordermarkingprint(Request["sucode"]);
+            else if (Request["Type"] == "DamageEntry")
+                DamageEntryprint(Request["counter"], Request["slno"], Request["No"], Request["canceld"]);
+        }
+    }
+
     /// <summary>
     /// Converts an amount to words using the Indian grouping (Thousand, Lakh, Crore), then appends
     /// the currency name read from the store's currency table. Example: 1234.50 gives "One Thousand
