@@ -56,7 +56,7 @@ public partial class Store_StorePrint : System.Web.UI.Page, System.Web.SessionSt
         string[] words = {  "",  "One ",  "Two ",  "Three ",  "Four ",  "Five ",  "Six ",  "Seven ",  "Eight ",  "Nine "};
         string[] words1 = {   "Ten ",   "Eleven ",   "Twelve ",   "Thirteen ",   "Fourteen ",   "Fifteen ",   "Sixteen ",   "Seventeen ",   "Eighteen ",   "Nineteen "};
         // This array starts at Twenty, so a tens digit d is read from index d - 2.
-        string[] words2 = { "Twenty ",  "Thirty ",  "Fourty ",  "Fifty ",  "Sixty ",  "Seventy ",  "Eighty ",  "Ninety "};
+        string[] words2 = { "Twenty ",  "Thirty ",  "Forty ",  "Fifty ",  "Sixty ",  "Seventy ",  "Eighty ",  "Ninety "};
         // Index j - 1 gives the group name: j = 1 is Thousand, j = 2 is Lakh, j = 3 is Crore.
         string[] thousands = { "Thousand ",  "Lakh ",  "Crore "};
         int[] NumArray = new int[5];
@@ -106,8 +106,6 @@ public partial class Store_StorePrint : System.Web.UI.Page, System.Web.SessionSt
                 hundreds = hundreds - (10 * tens);
                 if (tens > 0)
                     display.Append(words[tens] + "Hundred ");
-                // A group whose last two digits are zero gets no group name. For example, a
-                // thousands group of 100 prints "One Hundred " without "Thousand ".
                 if (r > 0 | hundreds > 0)
                 {
                     if (tens > 0)
@@ -118,9 +116,11 @@ public partial class Store_StorePrint : System.Web.UI.Page, System.Web.SessionSt
                         display.Append(words1[r]);
                     else
                         display.Append(words2[hundreds - 2] + words[r]);
-                    if (j != 0)
-                        display.Append(thousands[j - 1]);
                 }
+                // Every non-zero group gets its name, so a thousands group of 100 prints "One
+                // Hundred Thousand ".
+                if (j != 0)
+                    display.Append(thousands[j - 1]);
             }
 
             string decimal_word = "";
@@ -334,8 +334,8 @@ public partial class Store_StorePrint : System.Web.UI.Page, System.Web.SessionSt
             string Code = "";
             int Tsno = 0;
             ObjFun = new GenFunction();
-            int TPrice = 0;
-            int TQty = 0;
+            double TPrice = 0;
+            double TQty = 0;
             ObjFun.RunScript(this, "$('.TitleDisplay').hide();", true);
 
             // A canceld value of exactly "C" adds a red "Cancelled" note to the heading. Any other
@@ -398,12 +398,10 @@ public partial class Store_StorePrint : System.Web.UI.Page, System.Web.SessionSt
                     // by the other numeric columns.
                     ItemDetails.AppendLine(Conversions.ToString("<td class='TableData' style='height:20px;text-align:right'>" + HttpUtility.HtmlEncode(Conversions.ToString(dtDamageEntry.Rows[i]["ITN_PRATE"])) + "</td>"));
                     ItemDetails.AppendLine("<td class='TableData' style='height:20px;text-align:right'>" + Strings.Format(dtDamageEntry.Rows[i]["DAN_AMOUNT"], "##.00") + "</td>");
-                    // The totals are ints, and each running sum is rounded after every row with
-                    // Math.Round's default to-even rule. For example, two amounts of 10.40 give 10
-                    // and then 20, so 20.00 prints. Conversion.Val turns a null or non-numeric
-                    // value into 0.
-                    TPrice = (int)Math.Round(TPrice + Conversion.Val(dtDamageEntry.Rows[i]["DAN_AMOUNT"]));
-                    TQty = (int)Math.Round(TQty + Conversion.Val(dtDamageEntry.Rows[i]["DAN_QTY"])); 
+                    // The totals are the sums of the values, so two amounts of 10.40 print 20.80.
+                    // Conversion.Val turns a null or non-numeric value into 0.
+                    TPrice = TPrice + Conversion.Val(dtDamageEntry.Rows[i]["DAN_AMOUNT"]);
+                    TQty = TQty + Conversion.Val(dtDamageEntry.Rows[i]["DAN_QTY"]); 
                 }
 
                 ItemDetails.AppendLine(" </tr>");
