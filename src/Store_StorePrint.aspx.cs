@@ -117,8 +117,8 @@ public partial class Store_StorePrint : System.Web.UI.Page, System.Web.SessionSt
                     else
                         display.Append(words2[hundreds - 2] + words[r]);
                 }
-                // Every non-zero group gets its name, so a thousands group of 100 prints "One
-                // Hundred Thousand ".
+                // Every non-zero group gets its name, so a crore group of 100 prints "One Hundred
+                // Crore ".
                 if (j != 0)
                     display.Append(thousands[j - 1]);
             }
