@@ -62,14 +62,16 @@ public partial class Store_StorePrint : System.Web.UI.Page, System.Web.SessionSt
         int[] NumArray = new int[5];
         int i = 0;
 
-        // Amounts below one return only "Zero". The fractional part and the currency name are not
-        // added.
-        if (n == 0)
+        // Only an amount of nothing at all returns just "Zero". Below one, the whole part reads
+        // "Zero" and the currency name and coin part follow.
+        if (Num == 0)
         {
             result = "Zero";
         }
         else
         {
+            if (n == 0)
+                display.Append("Zero ");
             // Splits n into groups: [0] is the last three digits, [1] is thousands (0 to 99), [2]
             // is lakhs (0 to 99), and [3] is crores. Example: 12345678 gives [3]=1, [2]=23,
             // [1]=45, [0]=678. The 45 and 23 come from subtracting 100 times the next higher
@@ -173,7 +175,7 @@ public partial class Store_StorePrint : System.Web.UI.Page, System.Web.SessionSt
         {
             spTitle.InnerText = "";
             // The template is read from the html folder under the application root. A missing file
-            // throws, and the exception is only logged, so the print area stays unset.
+            // throws, and the exception is logged and told in the print area.
             Path = Server.MapPath("~") + "\\html\\";
             ofile = new System.IO.FileInfo(Path + "purchaseordermarking.htm");
             reader = ofile.OpenText();
@@ -293,9 +295,9 @@ public partial class Store_StorePrint : System.Web.UI.Page, System.Web.SessionSt
         {
             var objEx = ex;
             GenFunction objErr = new GenFunction();
-            // Any failure is only written to the log file. The page still renders, but without the
-            // print content.
+            // Any failure is written to the log file, and the print area says that the print failed.
             objErr.AddToLogFile("Method : " + System.Reflection.MethodBase.GetCurrentMethod().Name + " , Exception: " + objEx.Message + " Exception Path : " + System.Web.HttpContext.Current.Request.RawUrl, objEx, "", "");
+            PrintAreaDiv.InnerHtml = "The print could not be made. The error has been logged.";
         }
     }
 
@@ -431,6 +433,7 @@ public partial class Store_StorePrint : System.Web.UI.Page, System.Web.SessionSt
             var objEx = ex;
             GenFunction objErr = new GenFunction();
             objErr.AddToLogFile("Method : " + System.Reflection.MethodBase.GetCurrentMethod().Name + " , Exception: " + objEx.Message + " Exception Path : " + System.Web.HttpContext.Current.Request.RawUrl, objEx, "", "");
+            PrintAreaDiv.InnerHtml = "The print could not be made. The error has been logged.";
         }
     }
 }

@@ -18,8 +18,8 @@ public class NumberToWordsTests
     }
 
     [Fact]
-    public void Amount_below_one_is_Zero()
+    public void Amount_below_one_reads_Zero_with_the_currency_and_its_coin_part()
     {
-        Assert.Equal("Zero", Store_StorePrint.NumberToWords(0.75m));
+        Assert.Equal("Zero Rupees and Seventy Five Paise Only", Store_StorePrint.NumberToWords(0.75m));
     }
 }
