@@ -49,7 +49,6 @@ public partial class Store_StorePrint : System.Web.UI.Page, System.Web.SessionSt
         // Values above Int32.MaxValue make Convert.ToInt32 throw an OverflowException.
         int n = Convert.ToInt32(Math.Floor(Num));
 
-        int NumForCoins = n;
         // The fraction is scaled to a whole coin count, for example 12.34 gives 34.00.
         decimal Decimals = (Num - n) * 100;
 
@@ -76,14 +75,14 @@ public partial class Store_StorePrint : System.Web.UI.Page, System.Web.SessionSt
             // is lakhs (0 to 99), and [3] is crores. Example: 12345678 gives [3]=1, [2]=23,
             // [1]=45, [0]=678. The 45 and 23 come from subtracting 100 times the next higher
             // group, which is done in the lines below.
-            NumArray[0] = Convert.ToInt32(Math.Floor(Convert.ToDecimal(NumForCoins % 1000)));
-            NumArray[1] = (int)Math.Round(Math.Floor(Convert.ToDecimal(NumForCoins / 1000)));
-            NumArray[2] = (int)Math.Round(Math.Floor(Convert.ToDecimal(NumForCoins / 100000)));
-            NumArray[1] = Convert.ToInt32(Math.Floor(Convert.ToDecimal(NumArray[1] - (100 * NumArray[2]))));
+            NumArray[0] = n % 1000;
+            NumArray[1] = n / 1000;
+            NumArray[2] = n / 100000;
+            NumArray[1] = NumArray[1] - (100 * NumArray[2]);
             // Crores are not reduced by any higher group, so they can exceed 99 (up to 214 within
             // the Int32 range). The hundreds digit still covers them.
-            NumArray[3] = (int)Math.Round(Math.Floor(Convert.ToDecimal(NumForCoins / 10000000)));
-            NumArray[2] = Convert.ToInt32(Math.Floor(Convert.ToDecimal(NumArray[2] - (100 * NumArray[3]))));
+            NumArray[3] = n / 10000000;
+            NumArray[2] = NumArray[2] - (100 * NumArray[3]);
 
             // Finds the highest non-zero group so that printing starts from there.
             for (int InnerLoop = 3; InnerLoop >= 0; InnerLoop--)
@@ -102,13 +101,13 @@ public partial class Store_StorePrint : System.Web.UI.Page, System.Web.SessionSt
                 // In spite of the names, r is the units digit, hundreds ends up holding the tens
                 // digit, and tens holds the hundreds digit. Example: 678 gives r=8, hundreds=7,
                 // tens=6.
-                int r = Convert.ToInt32(Math.Floor(Convert.ToDecimal(NumArray[j] % 10)));
-                int hundreds = (int)Math.Round(Math.Floor(Convert.ToDecimal(NumArray[j] / 10)));
-                int tens = (int)Math.Round(Math.Floor(Convert.ToDecimal(NumArray[j] / 100)));
+                int r = NumArray[j] % 10;
+                int hundreds = NumArray[j] / 10;
+                int tens = NumArray[j] / 100;
                 hundreds = hundreds - (10 * tens);
                 if (tens > 0)
                     display.Append(words[tens] + "Hundred ");
-                if (r > 0 | hundreds > 0)
+                if (r > 0 || hundreds > 0)
                 {
                     if (tens > 0)
                         display.Append(" and ");
