@@ -52,10 +52,10 @@ public partial class Store_StorePrint : System.Web.UI.Page, System.Web.SessionSt
         // The fraction is scaled to a whole coin count, for example 12.34 gives 34.00.
         decimal Decimals = (Num - n) * 100;
 
-        string[] words = {  "",  "One ",  "Two ",  "Three ",  "Four ",  "Five ",  "Six ",  "Seven ",  "Eight ",  "Nine "};
-        string[] words1 = {   "Ten ",   "Eleven ",   "Twelve ",   "Thirteen ",   "Fourteen ",   "Fifteen ",   "Sixteen ",   "Seventeen ",   "Eighteen ",   "Nineteen "};
+        string[] unitWords = {  "",  "One ",  "Two ",  "Three ",  "Four ",  "Five ",  "Six ",  "Seven ",  "Eight ",  "Nine "};
+        string[] teenWords = {   "Ten ",   "Eleven ",   "Twelve ",   "Thirteen ",   "Fourteen ",   "Fifteen ",   "Sixteen ",   "Seventeen ",   "Eighteen ",   "Nineteen "};
         // This array starts at Twenty, so a tens digit d is read from index d - 2.
-        string[] words2 = { "Twenty ",  "Thirty ",  "Forty ",  "Fifty ",  "Sixty ",  "Seventy ",  "Eighty ",  "Ninety "};
+        string[] tensWords = { "Twenty ",  "Thirty ",  "Forty ",  "Fifty ",  "Sixty ",  "Seventy ",  "Eighty ",  "Ninety "};
         // Index j - 1 gives the group name: j = 1 is Thousand, j = 2 is Lakh, j = 3 is Crore.
         string[] thousands = { "Thousand ",  "Lakh ",  "Crore "};
         int[] NumArray = new int[5];
@@ -98,25 +98,22 @@ public partial class Store_StorePrint : System.Web.UI.Page, System.Web.SessionSt
             {
                 if (NumArray[j] == 0)
                     continue;
-                // In spite of the names, r is the units digit, hundreds ends up holding the tens
-                // digit, and tens holds the hundreds digit. Example: 678 gives r=8, hundreds=7,
-                // tens=6.
-                int r = NumArray[j] % 10;
-                int hundreds = NumArray[j] / 10;
-                int tens = NumArray[j] / 100;
-                hundreds = hundreds - (10 * tens);
-                if (tens > 0)
-                    display.Append(words[tens] + "Hundred ");
-                if (r > 0 || hundreds > 0)
+                int units = NumArray[j] % 10;
+                int tens = NumArray[j] / 10;
+                int hundreds = NumArray[j] / 100;
+                tens = tens - (10 * hundreds);
+                if (hundreds > 0)
+                    display.Append(unitWords[hundreds] + "Hundred ");
+                if (units > 0 || tens > 0)
                 {
-                    if (tens > 0)
+                    if (hundreds > 0)
                         display.Append(" and ");
-                    if (hundreds == 0)
-                        display.Append(words[r]);
-                    else if (hundreds == 1)
-                        display.Append(words1[r]);
+                    if (tens == 0)
+                        display.Append(unitWords[units]);
+                    else if (tens == 1)
+                        display.Append(teenWords[units]);
                     else
-                        display.Append(words2[hundreds - 2] + words[r]);
+                        display.Append(tensWords[tens - 2] + unitWords[units]);
                 }
                 // Every non-zero group gets its name, so a crore group of 100 prints "One Hundred
                 // Crore ".
