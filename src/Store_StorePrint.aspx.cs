@@ -160,7 +160,7 @@ public partial class Store_StorePrint : System.Web.UI.Page, System.Web.SessionSt
     {
 
         string strHtml = "";
-        string Tmp = "";
+        string PreviousOutletCode = "";
         System.IO.StreamReader reader;
         System.Data.DataTable dtPurchase = new System.Data.DataTable();
         int i = 0;
@@ -246,9 +246,9 @@ public partial class Store_StorePrint : System.Web.UI.Page, System.Web.SessionSt
                     OutletCode = Conversions.ToString(dtPurchase.Rows[i]["OU_CODE"]);
                     // An outlet heading row is written each time OU_CODE differs from the previous
                     // row's code. The rows must therefore arrive ordered by outlet, or the same
-                    // outlet heading repeats. Tmp starts empty, so the first row gets a heading
+                    // outlet heading repeats. PreviousOutletCode starts empty, so the first row gets a heading
                     // whenever its code is non-empty.
-                    if ((Tmp ?? "") != (OutletCode ?? ""))
+                    if ((PreviousOutletCode ?? "") != (OutletCode ?? ""))
                     {
                         ItemDetails.AppendLine("<tr>");
                         ItemDetails.AppendLine("<td colspan='6' class='TableData' style='font-size:12px;height:20px;'>Outlet:<Span style='font-size:14px; font-weight:bold;'>" + HttpUtility.HtmlEncode(Strings.StrConv(dtPurchase.Rows[i]["OUC_DESC"].ToString(), Microsoft.VisualBasic.VbStrConv.ProperCase, 0)) + "</span></td>");
@@ -273,7 +273,7 @@ public partial class Store_StorePrint : System.Web.UI.Page, System.Web.SessionSt
                         ItemDetails.AppendLine("<td class='TableData' style='height:20px;text-align:right'>" + Strings.Format(dtPurchase.Rows[i]["PDN_RATE"], "##.00") + "</td>");
                     }
 
-                    Tmp = OutletCode;
+                    PreviousOutletCode = OutletCode;
                 }
                 ItemDetails.AppendLine(" </tr>  </table>");
                 ItemDetails.AppendLine("</div>");
@@ -310,7 +310,7 @@ public partial class Store_StorePrint : System.Web.UI.Page, System.Web.SessionSt
         int i = 0;
         GenFunction ObjFun;
         string Path;
-        string iCount = "";
+        string CancelledNote = "";
         System.IO.FileInfo ofile;
         try
         {
@@ -340,7 +340,7 @@ public partial class Store_StorePrint : System.Web.UI.Page, System.Web.SessionSt
             // value leaves the note empty.
             if (Request["canceld"] == "C")
             {
-                iCount = "Cancelled";
+                CancelledNote = "Cancelled";
             }
             dtDamageEntry = ObjStBAL.LoadDamageEntryforPrint(Request["slno"], Request["counter"]);
             if (dtDamageEntry.Rows.Count > 0)
@@ -364,7 +364,7 @@ public partial class Store_StorePrint : System.Web.UI.Page, System.Web.SessionSt
                     strHtml = strHtml.Replace("[date]", ObjFun.GetDateString(Conversions.ToDate(dtDamageEntry.Rows[0]["DMD_DATE"]), "dd/MM/yyyy"));
                 }
                 ItemDetails = new StringBuilder();
-                ItemDetails.AppendLine("<h1 style='text-align:center;'>Damage Item<span style='color:red; font-size:12px;'>&nbsp;&nbsp;" + iCount +"</span></h1>");
+                ItemDetails.AppendLine("<h1 style='text-align:center;'>Damage Item<span style='color:red; font-size:12px;'>&nbsp;&nbsp;" + CancelledNote +"</span></h1>");
                 ItemDetails.AppendLine("<hr style='width: 15%;margin-left: 42.5%;' /><br />");
                 
                 ItemDetails.AppendLine("<div style='height:250px;overflow:auto;'>");
