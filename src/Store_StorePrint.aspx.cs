@@ -226,7 +226,7 @@ public partial class Store_StorePrint : System.Web.UI.Page, System.Web.SessionSt
                 strHtml = strHtml.Replace("[Supplier1]", ListDetails.ToString());
                 // Invariant culture keeps the printed date format the same whatever the server
                 // culture is.
-                DateFrom = (String)DateTime.Now.ToString("dd/MM/yyyy hh:mm:ss tt", System.Globalization.CultureInfo.InvariantCulture);
+                DateFrom = DateTime.Now.ToString("dd/MM/yyyy hh:mm:ss tt", System.Globalization.CultureInfo.InvariantCulture);
                 strHtml = strHtml.Replace("[Date]", DateFrom);
                 ItemDetails = new StringBuilder();
                 ItemDetails.AppendLine("<h1 style='text-align:center;'>Purchase Order Marking</h1>");
@@ -287,9 +287,8 @@ public partial class Store_StorePrint : System.Web.UI.Page, System.Web.SessionSt
 
         }
 
-        catch (Exception ex)
+        catch (Exception objEx)
         {
-            var objEx = ex;
             GenFunction objErr = new GenFunction();
             // Any failure is written to the log file, and the print area says that the print failed.
             objErr.AddToLogFile("Method : " + System.Reflection.MethodBase.GetCurrentMethod().Name + " , Exception: " + objEx.Message + " Exception Path : " + System.Web.HttpContext.Current.Request.RawUrl, objEx, "", "");
@@ -394,7 +393,7 @@ public partial class Store_StorePrint : System.Web.UI.Page, System.Web.SessionSt
                     ItemDetails.AppendLine("<td class='TableData' style='height:20px;text-align:right'>" + Strings.Format(dtDamageEntry.Rows[i]["DAN_QTY"], "##.00") + "</td>");
                     // The purchase rate is printed as stored, not through the "##.00" format used
                     // by the other numeric columns.
-                    ItemDetails.AppendLine(Conversions.ToString("<td class='TableData' style='height:20px;text-align:right'>" + HttpUtility.HtmlEncode(Conversions.ToString(dtDamageEntry.Rows[i]["ITN_PRATE"])) + "</td>"));
+                    ItemDetails.AppendLine("<td class='TableData' style='height:20px;text-align:right'>" + HttpUtility.HtmlEncode(Conversions.ToString(dtDamageEntry.Rows[i]["ITN_PRATE"])) + "</td>");
                     ItemDetails.AppendLine("<td class='TableData' style='height:20px;text-align:right'>" + Strings.Format(dtDamageEntry.Rows[i]["DAN_AMOUNT"], "##.00") + "</td>");
                     // The totals are the sums of the values, so two amounts of 10.40 print 20.80.
                     // Conversion.Val turns a null or non-numeric value into 0.
@@ -415,7 +414,7 @@ public partial class Store_StorePrint : System.Web.UI.Page, System.Web.SessionSt
             // [User] and [Date] are replaced even when there are no rows. [User] is filled from
             // the UserCode session value.
             strHtml = strHtml.Replace("[User]", HttpUtility.HtmlEncode(Conversions.ToString(Session["UserCode"])));
-            strHtml = strHtml.Replace("[Date]", (String)DateTime.Now.ToString("dd/MM/yyyy hh:mm:ss tt", System.Globalization.CultureInfo.InvariantCulture));
+            strHtml = strHtml.Replace("[Date]", DateTime.Now.ToString("dd/MM/yyyy hh:mm:ss tt", System.Globalization.CultureInfo.InvariantCulture));
             strHtml = strHtml.Replace("[Details]", ItemDetails.ToString());
 
             PrintAreaDiv.InnerHtml = strHtml;
@@ -424,9 +423,8 @@ public partial class Store_StorePrint : System.Web.UI.Page, System.Web.SessionSt
            
         }
 
-        catch (Exception ex)
+        catch (Exception objEx)
         {
-            var objEx = ex;
             GenFunction objErr = new GenFunction();
             objErr.AddToLogFile("Method : " + System.Reflection.MethodBase.GetCurrentMethod().Name + " , Exception: " + objEx.Message + " Exception Path : " + System.Web.HttpContext.Current.Request.RawUrl, objEx, "", "");
             PrintAreaDiv.InnerHtml = "The print could not be made. The error has been logged.";
